@@ -1,0 +1,29 @@
+using System;
+using System.Runtime.InteropServices;
+namespace TestSplash
+{
+    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+    [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
+    internal sealed class Functions 
+    {
+        private Functions()
+        {
+        }
+
+        public static void Start()
+        {
+            // Initialise before creating the splash object, which depends on the runtime and
+            // library state.
+            Module1.Initialize();
+            var box1 = new SplashLib.Splash();
+            box1.@BmpName = "TEST.BMP";
+            box1.@ExeName = "notepad.exe";
+            box1.@Show();
+            // Dropping the reference lets the collection below reclaim the splash object and run
+            // its finalizer before Start returns.
+            box1 = null;
+            GC.@Collect();
+            GC.@WaitForPendingFinalizers();
+        }
+    }
+}
