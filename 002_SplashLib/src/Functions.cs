@@ -17,6 +17,11 @@ private const uint FS_SET = 0u;
 public static uint TimeDelay;
 [SpecialName()]
 static internal ushort TimerTicks;
+public static void __n9f7b49565799606c48825301()
+{
+  TimeDelay = 0u;
+  TimerTicks = (ushort)0;
+}
 static internal unsafe __Array ReadBitmapSize(string cBmpName)
 {
   __Array aRes;
@@ -170,6 +175,9 @@ public string GetCmdLine {
 public string BmpName {
   get { 
     return this.sBmpName;
+  }
+  set { 
+    this.sBmpName = value;
   }
 }
 public int iBmpWidth {

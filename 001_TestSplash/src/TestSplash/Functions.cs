@@ -10,6 +10,11 @@ namespace TestSplash
         {
         }
 
+        public static void Main()
+        {
+            Start();
+        }
+
         public static void Start()
         {
             // Initialise before creating the splash object, which depends on the runtime and
