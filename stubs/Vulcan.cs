@@ -68,7 +68,7 @@ public static class Functions
   private static readonly Dictionary<nint, FileStream> files = new();
   private static nint lastHandle;
   // The runtime starts with no file open.
-  public static void __n9f7b49565799606c48825301() => files.Clear();
+  public static void Initialize() => files.Clear();
   // Opens for reading, shared: the mode the library asks for (64). F_ERROR when it cannot.
   public static unsafe void* FOpen2(string name, uint mode)
   {

@@ -17,7 +17,7 @@ private const uint FS_SET = 0u;
 public static uint TimeDelay;
 [SpecialName()]
 static internal ushort TimerTicks;
-public static void __n9f7b49565799606c48825301()
+public static void Initialize()
 {
   TimeDelay = 0u;
   TimerTicks = (ushort)0;
