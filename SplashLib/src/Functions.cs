@@ -20,14 +20,14 @@ static internal ushort TimerTicks;
 public static void Initialize()
 {
   TimeDelay = 0u;
-  TimerTicks = (ushort)0;
+  TimerTicks = 0;
 }
 static internal unsafe __Array ReadBitmapSize(string cBmpName)
 {
   __Array aRes;
   uint wOff;
   wOff = 4u;
-  aRes = new __Array(new __Usual[] {((__Usual)0),((__Usual)0)});
+  aRes = new __Array(new __Usual[] {0, 0});
   // Returns {0, 0} when the file cannot be opened, so callers always get a two-element array.
   void* hFile=VulcanRTFuncs.Functions.FOpen2(cBmpName, 64u);
   if ((nint)hFile != unchecked((nint)4294967295L))
@@ -35,9 +35,9 @@ static internal unsafe __Array ReadBitmapSize(string cBmpName)
     // Offsets 18 and 22 are where the bitmap info header stores width and height, each read as
     // four bytes and converted with Bin2DW.
     VulcanRTFuncs.Functions.FSeek3(hFile, 18, FS_SET);
-    aRes.__SetElement((__Usual)VulcanRTFuncs.Functions.Bin2DW(VulcanRTFuncs.Functions.FreadStr(hFile, wOff)), 0);
+    aRes.__SetElement(VulcanRTFuncs.Functions.Bin2DW(VulcanRTFuncs.Functions.FreadStr(hFile, wOff)), 0);
     VulcanRTFuncs.Functions.FSeek3(hFile, 22, FS_SET);
-    aRes.__SetElement((__Usual)VulcanRTFuncs.Functions.Bin2DW(VulcanRTFuncs.Functions.FreadStr(hFile, wOff)), 1);
+    aRes.__SetElement(VulcanRTFuncs.Functions.Bin2DW(VulcanRTFuncs.Functions.FreadStr(hFile, wOff)), 1);
   }
 
   // Runs even when the open failed, so FClose receives the failed handle too.
@@ -81,12 +81,11 @@ internal sealed class HandleMatchBlock : Vulcan.Internal.Codeblock
   private __Usual MatchesHandle(__Usual x)
 {
   // True when the first element of the array argument equals the enclosing WindowInfo's wHandle.
-  return (__Usual)(((__Array)x).__GetElement(0)==(__Usual)_info.wHandle);
+  return ((__Array)x).__GetElement(0)==_info.wHandle;
 }
   public override Vulcan.__Usual Eval(params Vulcan.__Usual[] _args)
   {
-    HandleMatchBlock _block=this;
-    return _block.MatchesHandle(Vulcan.Internal.Codeblock._BlockArg(_args, 0));
+    return this.MatchesHandle(Vulcan.Internal.Codeblock._BlockArg(_args, 0));
   }
 }
 internal sealed class WindowInfo
@@ -112,7 +111,7 @@ public Splash() : base()  {
   sGetCmdLine = "";
   sExeName = "";
   this.Delay = 25u;
-  this.Type = (ushort)1;
+  this.Type = 1;
 }
 public uint Delay {
   get { 
@@ -124,7 +123,7 @@ public uint Delay {
 }
 public Vulcan.__Usual TimerID {
   get { 
-    return (Vulcan.__Usual)(1205);
+    return 1205;
   }
 }
 public unsafe int WinExecPrg()
@@ -164,7 +163,7 @@ public string GetCmdLine {
     // line again.
     if (this.sGetCmdLine == "")
     {
-      this.sGetCmdLine = VulcanRTFuncs.Functions.Psz2String((Vulcan.__Psz)VulcanRTFuncs.Functions._GetCmdLine());
+      this.sGetCmdLine = VulcanRTFuncs.Functions.Psz2String(VulcanRTFuncs.Functions._GetCmdLine());
     }
     return this.sGetCmdLine;
   }
@@ -184,7 +183,7 @@ public int iBmpWidth {
   get { 
     // The header is read once, on the first width or height access, and the result is cached in
     // aBmpSize.
-    if ((object)this.aBmpSize == null)
+    if (this.aBmpSize == null)
     {
       this.aBmpSize = Functions.ReadBitmapSize(this.BmpName);
     }
@@ -193,7 +192,7 @@ public int iBmpWidth {
 }
 public int iBmpHeight {
   get { 
-    if ((object)this.aBmpSize == null)
+    if (this.aBmpSize == null)
     {
       this.aBmpSize = Functions.ReadBitmapSize(this.BmpName);
     }

@@ -29,7 +29,7 @@ public unsafe void Show()
     (VulcanVOWin32APILibrary.Functions.GetSystemMetrics(SM_CYSCREEN) - this.iBmpHeight) / 2,
     this.iBmpWidth, this.iBmpHeight, null, null, null, null);
   Functions.TimeDelay = this.Delay;
-  Functions.TimerTicks = (ushort)0;
+  Functions.TimerTicks = 0;
   VulcanVOWin32APILibrary.Functions.SetTimer((void*)this.hWnd, (uint)(int)this.TimerID, 100u, null);
   this.WinExecPrg();
   while (VulcanVOWin32APILibrary.Functions.GetMessage(out msg, null, 0u, 0u))

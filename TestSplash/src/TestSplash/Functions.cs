@@ -21,14 +21,14 @@ namespace TestSplash
             // library state.
             Module1.Initialize();
             var box1 = new SplashLib.Splash();
-            box1.@BmpName = "TEST.BMP";
-            box1.@ExeName = "notepad.exe";
-            box1.@Show();
+            box1.BmpName = "TEST.BMP";
+            box1.ExeName = "notepad.exe";
+            box1.Show();
             // Dropping the reference lets the collection below reclaim the splash object and run
             // its finalizer before Start returns.
             box1 = null;
-            GC.@Collect();
-            GC.@WaitForPendingFinalizers();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
         }
     }
 }
