@@ -25,8 +25,8 @@ public static void Initialize()
 static internal unsafe __Array ReadBitmapSize(string cBmpName)
 {
   __Array aRes;
-  uint wOff;
-  wOff = 4u;
+  uint wLen;
+  wLen = 4u;
   aRes = new __Array(new __Usual[] {0, 0});
   // Returns {0, 0} when the file cannot be opened, so callers always get a two-element array.
   void* hFile=VulcanRTFuncs.Functions.FOpen2(cBmpName, 64u);
@@ -35,9 +35,9 @@ static internal unsafe __Array ReadBitmapSize(string cBmpName)
     // Offsets 18 and 22 are where the bitmap info header stores width and height, each read as
     // four bytes and converted with Bin2DW.
     VulcanRTFuncs.Functions.FSeek3(hFile, 18, FS_SET);
-    aRes.__SetElement(VulcanRTFuncs.Functions.Bin2DW(VulcanRTFuncs.Functions.FreadStr(hFile, wOff)), 0);
+    aRes.__SetElement(VulcanRTFuncs.Functions.Bin2DW(VulcanRTFuncs.Functions.FreadStr(hFile, wLen)), 0);
     VulcanRTFuncs.Functions.FSeek3(hFile, 22, FS_SET);
-    aRes.__SetElement(VulcanRTFuncs.Functions.Bin2DW(VulcanRTFuncs.Functions.FreadStr(hFile, wOff)), 1);
+    aRes.__SetElement(VulcanRTFuncs.Functions.Bin2DW(VulcanRTFuncs.Functions.FreadStr(hFile, wLen)), 1);
   }
 
   // Runs even when the open failed, so FClose receives the failed handle too.
@@ -128,13 +128,13 @@ public Vulcan.__Usual TimerID {
 }
 public unsafe int WinExecPrg()
 {
-  System.Collections.Generic.List<nint> cc = null;
+  System.Collections.Generic.List<nint> pszList = null;
   int dwRet;
 
   try
   {
-    cc = new System.Collections.Generic.List<nint>();
-    dwRet=(int)VulcanVOWin32APILibrary.Functions.WinExec((void*)new Vulcan.__Psz(Vulcan.Runtime.Internal.CompilerServices.String2Psz((this.ExeName+" "+this.GetCmdLine), cc)), 5u);
+    pszList = new System.Collections.Generic.List<nint>();
+    dwRet=(int)VulcanVOWin32APILibrary.Functions.WinExec((void*)new Vulcan.__Psz(Vulcan.Runtime.Internal.CompilerServices.String2Psz((this.ExeName+" "+this.GetCmdLine), pszList)), 5u);
     // WinExec returns a value of 32 or less on failure, so values below 32 are passed to
     // WinExecError before being returned.
     if (dwRet < 32)
@@ -145,8 +145,8 @@ public unsafe int WinExecPrg()
   }
   finally
   {
-    // Releases the unmanaged strings that String2Psz added to cc, even when WinExec throws.
-    Vulcan.Runtime.Internal.CompilerServices.String2PszRelease(cc);
+    // Releases the unmanaged strings that String2Psz added to pszList, even when WinExec throws.
+    Vulcan.Runtime.Internal.CompilerServices.String2PszRelease(pszList);
   }
 }
 public string ExeName {

@@ -20,13 +20,13 @@ namespace TestSplash
             // Initialise before creating the splash object, which depends on the runtime and
             // library state.
             Module1.Initialize();
-            var box1 = new SplashLib.Splash();
-            box1.BmpName = "TEST.BMP";
-            box1.ExeName = "notepad.exe";
-            box1.Show();
+            var oSplash = new SplashLib.Splash();
+            oSplash.BmpName = "TEST.BMP";
+            oSplash.ExeName = "notepad.exe";
+            oSplash.Show();
             // Dropping the reference lets the collection below reclaim the splash object and run
             // its finalizer before Start returns.
-            box1 = null;
+            oSplash = null;
             GC.Collect();
             GC.WaitForPendingFinalizers();
         }
