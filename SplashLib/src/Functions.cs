@@ -135,7 +135,7 @@ public unsafe int WinExecPrg()
   {
     pszList = new System.Collections.Generic.List<nint>();
     dwRet=(int)VulcanVOWin32APILibrary.Functions.WinExec((void*)new Vulcan.__Psz(Vulcan.Runtime.Internal.CompilerServices.String2Psz((this.ExeName+" "+this.GetCmdLine), pszList)), 5u);
-    // WinExec returns a value of 32 or less on failure, so values below 32 are passed to
+    // WinExec returns a value below 32 on failure, so such values are passed to
     // WinExecError before being returned.
     if (dwRet < 32)
     {
